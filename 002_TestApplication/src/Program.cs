@@ -34,24 +34,24 @@ namespace TestApplication
             // The calls run in a fixed order and share one err variable, so after the run err
             // reflects only what the last call that set it wrote; check it after each call when
             // testing a single endpoint.
-            api.ExitBOOrder(new ExitBOOrderRequest("DEMO01", "11122233437", "", "pending"), ref err, ref ExitBOOrder);
-            api.ExitCOOrder(new ExitCOOrderRequest("DEMO01", "111222343445", "BO:BO||CNC:CNC||CO:CO||MIS:MIS||NRML:NRML"), ref err, ref ExitCOOrder);
-            api.ModifyOrder(new ModifyOrderRequest("DEMO01", "DEMO01", "nse_cm", "RELIANCE-EQ", "990930000011218", "B", "L", "45.52", "0", "0", "0", "DAY", "11184", "0", "CNC", "NA", "DAY", "BO:BO||CNC:CNC||CO:CO||MIS:MIS||NRML:NRML"), ref err, ref ModifyOrder);
-            api.CancelOrder(new CancelOrderRequest("DEMO01", "990930000011218", "RELIANCE-EQ", "NSE", "BO:BO||CNC:CNC||CO:CO||MIS:MIS||NRML:NRML"), ref err, ref CancelOrder);
+            api.ExitBOOrder(new ExitBOOrderRequest("DEMO01", "11122233437", "", "pending"), out err, out ExitBOOrder);
+            api.ExitCOOrder(new ExitCOOrderRequest("DEMO01", "111222343445", "BO:BO||CNC:CNC||CO:CO||MIS:MIS||NRML:NRML"), out err, out ExitCOOrder);
+            api.ModifyOrder(new ModifyOrderRequest("DEMO01", "DEMO01", "nse_cm", "RELIANCE-EQ", "990930000011218", "B", "L", "45.52", "0", "0", "0", "DAY", "11184", "0", "CNC", "NA", "DAY", "BO:BO||CNC:CNC||CO:CO||MIS:MIS||NRML:NRML"), out err, out ModifyOrder);
+            api.CancelOrder(new CancelOrderRequest("DEMO01", "990930000011218", "RELIANCE-EQ", "NSE", "BO:BO||CNC:CNC||CO:CO||MIS:MIS||NRML:NRML"), out err, out CancelOrder);
             // Books come back as arrays, one element per entry; an empty book can leave the array
             // empty or default, so guard before indexing.
-            api.OrderBook(new OrderBookRequest("BO:BO||CNC:CNC||CO:CO||MIS:MIS||NRML:NRML", "DEMO01"), ref err, ref OrderBook);
-            api.TradeBook(new TradeBookRequest("BO:BO||CNC:CNC||CO:CO||MIS:MIS||NRML:NRML", "DEMO01"), ref err, ref TradeBook);
-            api.PositionBook(new PositionBookRequest("TS24XX", "TS24XX", "DAY", "BO:BO||CNC:CNC||CO:CO||MIS:MIS||NRML:NRML"), ref err, ref PositionBook);
-            api.SquareOffPosition(new SquareOffPositionRequest("TS24XX", "TS24XX", "BO:BO||CNC:CNC||CO:CO||MIS:MIS||NRML:NRML", "nse_cm", "CNC", "1", "11915", "YESBANK-EQ", "NEST_REST"), ref err, ref SquareOffPosition);
-            api.PartialPositionconvertion(new PartialPositionconvertionRequest("TS24XX", "TS24XX", "BO:BO||CNC:CNC||CO:CO||MIS:MIS||NRML:NRML", "nse_cm", "CNC", "1", "11915", "YESBANK-EQ", "NEST_REST"), ref err, ref PartialPositionconvertion);
-            api.LTPCoverpercentage(new LTPCoverpercentageRequest("NSE", "11184", "B"), ref err, ref LTPCoverpercentage);
+            api.OrderBook(new OrderBookRequest("BO:BO||CNC:CNC||CO:CO||MIS:MIS||NRML:NRML", "DEMO01"), out err, out OrderBook);
+            api.TradeBook(new TradeBookRequest("BO:BO||CNC:CNC||CO:CO||MIS:MIS||NRML:NRML", "DEMO01"), out err, out TradeBook);
+            api.PositionBook(new PositionBookRequest("TS24XX", "TS24XX", "DAY", "BO:BO||CNC:CNC||CO:CO||MIS:MIS||NRML:NRML"), out err, out PositionBook);
+            api.SquareOffPosition(new SquareOffPositionRequest("TS24XX", "TS24XX", "BO:BO||CNC:CNC||CO:CO||MIS:MIS||NRML:NRML", "nse_cm", "CNC", "1", "11915", "YESBANK-EQ", "NEST_REST"), out err, out SquareOffPosition);
+            api.PartialPositionconvertion(new PartialPositionconvertionRequest("TS24XX", "TS24XX", "BO:BO||CNC:CNC||CO:CO||MIS:MIS||NRML:NRML", "nse_cm", "CNC", "1", "11915", "YESBANK-EQ", "NEST_REST"), out err, out PartialPositionconvertion);
+            api.LTPCoverpercentage(new LTPCoverpercentageRequest("NSE", "11184", "B"), out err, out LTPCoverpercentage);
             // Fetchsymbol and Fetchtoken take a bare symbol string rather than a request object.
-            api.Fetchsymbol("RELIANCE-EQ", ref err, ref Fetchsymbol);
-            api.SecurityInfo(new SecurityInfoRequest("TS24XX", "NFO", "38818"), ref err, ref res);
-            api.Limits(new LimitsRequest("DEMO01", "TS24XX", "ALL", "NSE", ""), ref err, ref Limits);
-            api.GetQuote(new GetQuoteRequest("NFO", "RELIANCE-EQ"), ref err, ref getquote);
-            api.Fetchtoken("RELIANCE-EQ", ref err, ref fetchtoken);
+            api.Fetchsymbol("RELIANCE-EQ", out err, out Fetchsymbol);
+            api.SecurityInfo(new SecurityInfoRequest("TS24XX", "NFO", "38818"), out err, out res);
+            api.Limits(new LimitsRequest("DEMO01", "TS24XX", "ALL", "NSE", ""), out err, out Limits);
+            api.GetQuote(new GetQuoteRequest("NFO", "RELIANCE-EQ"), out err, out getquote);
+            api.Fetchtoken("RELIANCE-EQ", out err, out fetchtoken);
         }
     }
 }
