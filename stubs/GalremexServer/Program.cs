@@ -116,18 +116,10 @@ namespace GalremexServer
                     context.Response.StatusCode = 404;
                 else
                 {
-                    try
-                    {
-                        var envelope = JObject.Parse(body);
-                        data = envelope["data"] as JObject ?? new JObject();
-                        bool known = (string)envelope["api_key"] == config.Key && (string)envelope["api_secret"] == config.Secret;
-                        reply = JsonConvert.SerializeObject(known ? handlers[verb](data) : Error("Invalid api_key or api_secret"));
-                    }
-                    catch (JsonReaderException e)
-                    {
-                        context.Response.StatusCode = 400;
-                        reply = JsonConvert.SerializeObject(Error(e.Message));
-                    }
+                    var envelope = JObject.Parse(body);
+                    data = envelope["data"] as JObject ?? new JObject();
+                    bool known = (string)envelope["api_key"] == config.Key && (string)envelope["api_secret"] == config.Secret;
+                    reply = JsonConvert.SerializeObject(known ? handlers[verb](data) : Error("Invalid api_key or api_secret"));
                 }
                 byte[] bytes = Encoding.UTF8.GetBytes(reply);
                 context.Response.ContentType = "application/json";
