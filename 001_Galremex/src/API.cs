@@ -98,10 +98,9 @@ namespace Galremex
 
             using (var stm = webRequest.GetRequestStream())
             {
-                // Encoding.ASCII turns every character outside 0-127 into '?'. Any non-ASCII text
-                // in a symbol, strategy name or comment reaches the server changed. Content-Length
-                // is taken from this byte count, which for ASCII equals the string length.
-                byte[] data = Encoding.ASCII.GetBytes(sb.ToString());
+                // UTF-8, the JSON default, so non-ASCII text in a symbol, strategy name or comment
+                // reaches the server as written. Content-Length is taken from this byte count.
+                byte[] data = Encoding.UTF8.GetBytes(sb.ToString());
                 stm.Write(data, 0, data.Length);
                 stm.Close();
             }
