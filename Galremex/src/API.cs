@@ -392,12 +392,12 @@ namespace Galremex
 
             var response = SendRequest(internalRequest, "fetchsymbol");
             result = new FetchsymbolResponse();
-            // A null r covers both the error-object case and an empty body.
-            var r = response.StartsWith("{") ? null : JsonConvert.DeserializeObject<FetchsymbolResponse[]>(response);
-            if(r != null)
+            // matches is null both for an error object and for an empty body.
+            var matches = response.StartsWith("{") ? null : JsonConvert.DeserializeObject<FetchsymbolResponse[]>(response);
+            if(matches != null)
             {
-                if(r.Length != 0)
-                    result = r[0];
+                if(matches.Length != 0)
+                    result = matches[0];
             }
             
 
